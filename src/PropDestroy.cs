@@ -1,0 +1,17 @@
+using UnityEngine;
+
+/// <summary>
+/// Has empty Start and Update.
+/// </summary>
+public class PropDestroy : MonoBehaviour
+{
+    void Start()
+    {
+        
+    }
+
+    void Update()
+    {
+        
+    }
+}
