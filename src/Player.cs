@@ -349,8 +349,7 @@ public class Player : MonoBehaviour
             Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
             RaycastHit hit;
 
-            // The lowercase "ground" layer name differs from "Ground" used in LaserLevel.
-            LayerMask mask = LayerMask.GetMask("ground");
+            LayerMask mask = LayerMask.GetMask("Ground");
             if(Physics.Raycast(ray, out hit, 999f, mask))
             {
                 GameObject g = Instantiate(rCon);
