@@ -111,6 +111,29 @@ public static class Level
         return root;
     }
 
+    /// <summary>A car as CarShooter launches it: the body on layer Car, child 0 its view camera.</summary>
+    public static GameObject Car()
+    {
+        GameObject car = Host.Prefab("Car");
+        car.AddComponent<Rigidbody>();
+        car.AddComponent<CarHasHitGoal>();
+        car.AddComponent<AudioSource>();
+        Make("CarCamera", car.transform, null, new Vector3(0, 1, -2)).AddComponent<Camera>().enabled = false;
+        MeshRenderer[] renderers = new MeshRenderer[2];
+        string[] parts = { "Body", "Cabin" };
+        for (int i = 0; i < 2; i++)
+        {
+            GameObject part = Make(parts[i], car.transform, "Car", new Vector3(0, i * 0.5f, 0));
+            part.tag = "Car";
+            Box(part, new Vector3(1, 0.5f, 1));
+            renderers[i] = part.AddComponent<MeshRenderer>();
+        }
+        CarPaint paint = car.AddComponent<CarPaint>();
+        paint.mesh = renderers;
+        paint.paints = new[] { new Material { name = "red" }, new Material { name = "blue" }, new Material { name = "yellow" } };
+        return car;
+    }
+
     public static void Build()
     {
         GameObject cam = Make("Main Camera", null, null, new Vector3(0, 10, 0));
@@ -180,6 +203,11 @@ public static class Level
         successZone.clips = new[] { Clip("cheer", 1) };
 
         Make("Fade").AddComponent<SpriteRenderer>().color = Color.black;
+
+        GameObject shooterGO = Make("CarShooter", null, null, new Vector3(7, 1, -5));
+        CarShooter shooter = shooterGO.AddComponent<CarShooter>();
+        shooter.cars = new[] { Car() };
+        (shooter.delayBeforeShooting, shooter.timeBetweenShots, shooter.shotSpeed) = (1, 1, 250);
 
         GameObject next = Make("NextButton", null, "NextButton", new Vector3(-4, 5, 2));
         next.transform.localScale = Vector3.one * 0.1f;

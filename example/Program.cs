@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -37,5 +38,20 @@ public static class Program
         Host.Frame(20);
         Click(1);
         Console.WriteLine("Right click: vertex height " + ground.vertices[3].y + ", spent $" + scoring.spent);
+        Click(0);
+        Console.WriteLine("Left click again: spent $" + scoring.spent);
+
+        // Cars from the CarShooter fill the goal zone; then Next records the level.
+        Host.Frame(150);
+        Console.WriteLine("Zone score: " + GameObject.Find("ZoneText").GetComponent<TMPro.TextMeshProUGUI>().text);
+        Console.WriteLine("Completion: time " + GameObject.Find("CompletionTime").GetComponent<TextMesh>().text
+            + ", budget " + GameObject.Find("Budget").GetComponent<TextMesh>().text + ", spent " + GameObject.Find("Spent").GetComponent<TextMesh>().text);
+        Vector3 next = Camera.main.WorldToScreenPoint(GameObject.Find("NextButton").transform.position);
+        Host.MoveMouse(next.x, next.y);
+        Click(0);
+        Host.Frame(30);
+        Console.WriteLine("Saved record: " + Level.Name + " completed " + LevelSuccess.levelsCompleted[Level.Name]
+            + ", best profit $" + ES3.Load("levelScores", new Dictionary<string, int>())[Level.Name]);
+        Console.WriteLine("Scene loaded next: " + SceneManager.GetActiveScene().buildIndex + " " + SceneManager.GetActiveScene().name);
     }
 }

@@ -17,12 +17,8 @@ public class ExpandCarView : MonoBehaviour
 	void Awake(){
 		startX = transform.localPosition.x;
 	}
-	/// <summary>
-	/// Both this and the raycast below flip the state, so a click caught by both cancels out.
-	/// </summary>
 	void OnMouseDown()
 	{
-		isExpanding = !isExpanding;
 		print ("car view clicked");
 	}
 

@@ -18,9 +18,10 @@ public class NextLevelButton : MonoBehaviour
     public float scaleDelta;
 
     /// <summary>
-    /// Starting here means the scale begins at its scene value and eases to 0.12 over 2 s.
+    /// Starting here means the scale begins at its scene value and eases to 0.12 over 2 s, each
+    /// time the button is shown.
     /// </summary>
-    void Awake()
+    void OnEnable()
     {
         StartCoroutine(IncreaseScale());
     }

@@ -7,13 +7,15 @@ using Xunit;
 /// <summary>The shared scene helper: a fresh engine with the title, the map and the level in the build list.</summary>
 public static class Game
 {
-    public static void Load()
+    public static void Load(string level = Level.Name)
     {
         Host.Reset();
+        LevelSuccess.levelsCompleted.Clear();
+        LevelSuccess.levelScores.Clear();
         Host.AddScene("TitleScreen", null);
         Host.AddScene("LevelSelect", null);
-        Host.AddScene(Level.Name, Level.Build);
-        SceneManager.LoadScene(Level.Name);
+        Host.AddScene(level, Level.Build);
+        SceneManager.LoadScene(level);
         Host.Frame();
     }
 
