@@ -148,6 +148,22 @@ public static class Level
         ground.AddComponent<MeshCollider>().sharedMesh = mesh;
         ground.AddComponent<MeshRenderer>().material = white;
 
+        // Pause menu, with its three buttons on the PauseMenu layer; it reads Escape before the
+        // surveyor button does.
+        GameObject pauseGO = Make("PauseController");
+        PauseController pause = pauseGO.AddComponent<PauseController>();
+        GameObject pausePanel = Make("PauseMenuPanel", null, null, new Vector3(-3, 5, 1));
+        string[] pauseButtons = { "Button_Resume", "Button_Restart", "Button_Quit" };
+        for (int i = 0; i < 3; i++)
+        {
+            GameObject b = Make(pauseButtons[i], pausePanel.transform, "PauseMenu", new Vector3(0, 0, -i));
+            Box(b, new Vector3(1.5f, 0.1f, 0.5f));
+            b.AddComponent<TextMesh>().text = pauseButtons[i].Substring(7);
+            b.AddComponent<PauseMenuButton>();
+        }
+        pausePanel.SetActive(false);
+        pause.pauseMenuPanel = pausePanel;
+
         GameObject cursorSphere = Make("CursorSphere");
         Make("SphereModel", cursorSphere.transform).AddComponent<MeshRenderer>();
 
@@ -172,21 +188,46 @@ public static class Level
         (player.raiseAmount, player.lowerAmount, player.bigRaiseMultiplier) = (1, 1, 3);
         (player.moveLastVertsThreshold, player.cursorUnlockThreshold) = (0.3f, 20);
         player.rCon = rConPrefab;
+        CarDeleter deleter = playerGO.AddComponent<CarDeleter>();
+        deleter.source = playerGO.AddComponent<AudioSource>();
+        deleter.explClips = new[] { Clip("boom", 1) };
+        deleter.expl = Host.Prefab("Explosion");
+        deleter.expl.AddComponent<DestroyAfterSeconds>().secondsUntilDestroy = 1;
+        (deleter.crimeInc, deleter.crimeThres, deleter.polDecr) = (6, 10, 4);
+        playerGO.AddComponent<RestartScene>();
 
-        // Pause menu, with its three buttons on the PauseMenu layer.
-        GameObject pauseGO = Make("PauseController");
-        PauseController pause = pauseGO.AddComponent<PauseController>();
-        GameObject pausePanel = Make("PauseMenuPanel", null, null, new Vector3(-3, 5, 1));
-        string[] pauseButtons = { "Button_Resume", "Button_Restart", "Button_Quit" };
-        for (int i = 0; i < 3; i++)
-        {
-            GameObject b = Make(pauseButtons[i], pausePanel.transform, "PauseMenu", new Vector3(0, 0, -i));
-            Box(b, new Vector3(1.5f, 0.1f, 0.5f));
-            b.AddComponent<TextMesh>().text = pauseButtons[i].Substring(7);
-            b.AddComponent<PauseMenuButton>();
-        }
-        pausePanel.SetActive(false);
-        pause.pauseMenuPanel = pausePanel;
+        // The tools on the cursor, picked by clicks, and their first-person models.
+        GameObject cursorPlane = Make("CursorPlane", null, "Cursor", new Vector3(0, 0.5f, 0));
+        Box(cursorPlane, new Vector3(30, 0.01f, 30));
+        GameObject tools = Make("Tools");
+        CursorTools cursorTools = tools.AddComponent<CursorTools>();
+        cursorTools.handTr = Make("Hand", tools.transform).transform;
+        cursorTools.wrenchTr = Make("Wrench", tools.transform).transform;
+        cursorTools.hammerTr = Make("Hammer", tools.transform).transform;
+        cursorTools.plankgunTr = Make("PlankGun", tools.transform).transform;
+        cursorTools.hammerTr.gameObject.SetActive(false);
+        cursorTools.plankgunTr.gameObject.SetActive(false);
+        cursorTools.wreSrc = tools.AddComponent<AudioSource>();
+        cursorTools.hamSrc = tools.AddComponent<AudioSource>();
+        cursorTools.wreClips = new[] { Clip("wrench1", 0.5f), Clip("wrench2", 0.5f) };
+        cursorTools.hamClips = new[] { Clip("hammer1", 0.5f) };
+        GameObject fpsTools = Make("FPSTools");
+        FPSToolModels models = fpsTools.AddComponent<FPSToolModels>();
+        models.wrenchGO = Make("FPSWrench", fpsTools.transform);
+        models.hammerGO = Make("FPSHammer", fpsTools.transform);
+        models.plankgunGO = Make("FPSPlankGun", fpsTools.transform);
+
+        // The utility panel, its two buttons and the time scale text.
+        GameObject utility = Make("UtilityButtonsPanel", null, "UtilityButtonsPanel", new Vector3(-8, 5, -2));
+        Box(utility, new Vector3(0.5f, 0.1f, 0.5f));
+        UtilityButtonsPanel utilityPanel = utility.AddComponent<UtilityButtonsPanel>();
+        Box(Make("RestartButton", utility.transform, "UtilityButtonsPanel", new Vector3(0, 0, 1)), new Vector3(0.5f, 0.1f, 0.5f));
+        Box(Make("ToolBombButton", utility.transform, "UtilityButtonsPanel", new Vector3(0, 0, 2)), new Vector3(0.5f, 0.1f, 0.5f));
+        utilityPanel.toolsModel = Make("ToolsModel", utility.transform);
+        utilityPanel.explosionModel = Make("ExplosionModel", utility.transform);
+        utilityPanel.explosionModel.SetActive(false);
+        Text<TextMeshProUGUI>("TimeScaleText", canvas.transform, "").gameObject.AddComponent<AdjustTimeScale>();
+
 
         // Win conditions: LevelSuccess and LevelScoring, with one goal zone as its child.
         GameObject success = Make("LevelSuccess");
@@ -232,7 +273,7 @@ public static class Level
 
         // Narration and ambience, which the pause menu pauses.
         GameObject sebae = Make("Sebae", null, null, new Vector3(-8, 0, 4));
-        sebae.AddComponent<AudioSource>().clip = Clip("narration", 3);
+        sebae.AddComponent<AudioSource>().clip = Clip("narration", 5);
         Make("SebaeMesh", sebae.transform);
         Sebae narrator = sebae.AddComponent<Sebae>();
         (narrator.randTalkTurn, narrator.minTalkTurn, narrator.maxTalkTurn) = (20, 0.1f, 0.3f);

@@ -8,8 +8,15 @@ namespace UnityEngine
 {
     public class Object
     {
-        public string name;
+        string ownName;
         internal bool destroyed;
+
+        /// <summary>A component goes by its object's name.</summary>
+        public string name
+        {
+            get => this is Component c ? c.gameObject.name : ownName;
+            set { if (this is Component c) c.gameObject.name = value; else ownName = value; }
+        }
 
         public static bool operator ==(Object a, Object b)
         {
