@@ -101,7 +101,9 @@ public static class Level
         fps.AddComponent<Rigidbody>();
         fps.AddComponent<RushController>();
         fps.AddComponent<SurveyorRespawn>().heightKill = -20;
-        Make("FPSCamera", fps.transform).AddComponent<Camera>().enabled = false;
+        GameObject fpsCamera = Make("FPSCamera", fps.transform);
+        fpsCamera.tag = "MainCamera";
+        fpsCamera.AddComponent<Camera>();
         fps.SetActive(false);
         GameObject spawn = Make("SpawnPoint", root.transform, null, new Vector3(0, 0.5f, 0));
         SurveyorDeployGroundCheck check = spawn.AddComponent<SurveyorDeployGroundCheck>();

@@ -163,7 +163,6 @@ public class ControlsTests
         Game.MouseAt(Vector3.zero);
         Game.Click(0);
         Camera fpsCamera = GameObject.Find("RushFPSPlayer").transform.GetChild(0).GetComponent<Camera>();
-        fpsCamera.enabled = true;
         Cursor.lockState = CursorLockMode.Locked;
         Cursor.visible = false;
 
