@@ -95,8 +95,6 @@ public class HighywayCar : MonoBehaviour
             }
         }
 
-        // Translate works in local space by default, so passing transform.forward applies the
-        // rotation twice; it equals forward motion only for unrotated or axis-aligned cases.
-        transform.Translate(transform.forward * moveSpeed * Time.deltaTime);
+        transform.Translate(Vector3.forward * moveSpeed * Time.deltaTime);
     }
 }

@@ -43,4 +43,19 @@ public static class Game
         Host.Release(key);
         Host.Frame();
     }
+
+    /// <summary>An object with a box collider, and a rigidbody without gravity when body is set.</summary>
+    public static GameObject Box(string name, Vector3 position, bool body = false, Transform parent = null)
+    {
+        GameObject g = new GameObject(name);
+        g.transform.parent = parent;
+        g.transform.localPosition = position;
+        g.AddComponent<BoxCollider>();
+        if (body) g.AddComponent<Rigidbody>().useGravity = false;
+        return g;
+    }
+
+    /// <summary>Sets a private serialized field, as the editor does.</summary>
+    public static void Set(object target, string field, object value) =>
+        target.GetType().GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(target, value);
 }
