@@ -15,20 +15,6 @@ public class ControlsTests
         return (Yaw(t) - before + 360) % 360;
     }
 
-    static void ClickOn(string name)
-    {
-        Game.MouseAt(GameObject.Find(name).transform.position);
-        Game.Click(0);
-    }
-
-    static GameObject ParkedCar(Vector3 position)
-    {
-        GameObject car = Object.Instantiate(Game.Find<CarShooter>("CarShooter").cars[0]);
-        car.transform.position = position;
-        car.GetComponent<Rigidbody>().useGravity = false;
-        return car;
-    }
-
     [Fact]
     public void AToolbarButtonTogglesOnItsOwnClickOrKeyAndSpinsWhileHovered()
     {
@@ -40,7 +26,7 @@ public class ControlsTests
 
         Game.Click(0);
         Assert.True(big.IsOn && big.togOnGO.activeSelf && !big.togOffGO.activeSelf);
-        ClickOn("ToolButton_WrenchOrShoot");
+        Game.ClickOn("ToolButton_WrenchOrShoot");
         Assert.True(big.IsOn);
         Assert.True(Game.Find<Button_Toolbar>("ToolButton_WrenchOrShoot").IsOn);
 
@@ -92,7 +78,7 @@ public class ControlsTests
     {
         Game.Load();
         CarDeleter deleter = Game.Find<CarDeleter>("Player");
-        GameObject first = ParkedCar(new Vector3(-1, 1, 1)), second = ParkedCar(new Vector3(1, 1, 1));
+        GameObject first = Game.ParkedCar(new Vector3(-1, 1, 1)), second = Game.ParkedCar(new Vector3(1, 1, 1));
         Game.MouseAt(first.transform.position);
         Game.Click(0);
         Assert.True(first != null);
@@ -141,16 +127,16 @@ public class ControlsTests
         Assert.True(narration.isPlaying && ambience.isPlaying && pause.completionPanel.activeSelf);
 
         Game.Key(KeyCode.Escape);
-        ClickOn("Button_Resume");
+        Game.ClickOn("Button_Resume");
         Assert.True(!pause.isPaused && Time.timeScale == 1);
 
         Game.Key(KeyCode.Escape);
-        ClickOn("Button_Restart");
+        Game.ClickOn("Button_Restart");
         Assert.True(pause == null && Time.timeScale == 1);
         Assert.Equal(Level.Name, SceneManager.GetActiveScene().name);
 
         Game.Key(KeyCode.Escape);
-        ClickOn("Button_Quit");
+        Game.ClickOn("Button_Quit");
         Assert.Equal(1, SceneManager.GetActiveScene().buildIndex);
         Assert.Equal(1, Time.timeScale);
     }
@@ -179,17 +165,17 @@ public class ControlsTests
         Game.Load();
         Transform panel = GameObject.Find("UtilityButtonsPanel").transform;
         UtilityButtonsPanel utility = panel.GetComponent<UtilityButtonsPanel>();
-        ClickOn("UtilityButtonsPanel");
+        Game.ClickOn("UtilityButtonsPanel");
         Assert.Equal(-0.6f, panel.localPosition.x, 4);
-        ClickOn("UtilityButtonsPanel");
+        Game.ClickOn("UtilityButtonsPanel");
         Assert.Equal(-8, panel.localPosition.x, 4);
 
-        ClickOn("ToolBombButton");
+        Game.ClickOn("ToolBombButton");
         Assert.True(!utility.toolsModel.activeSelf && utility.explosionModel.activeSelf);
-        ClickOn("ToolBombButton");
+        Game.ClickOn("ToolBombButton");
         Assert.True(utility.toolsModel.activeSelf && !utility.explosionModel.activeSelf);
 
-        ClickOn("RestartButton");
+        Game.ClickOn("RestartButton");
         Assert.True(panel == null);
         Assert.NotNull(GameObject.Find("UtilityButtonsPanel"));
     }
@@ -260,7 +246,7 @@ public class ControlsTests
     public void TheSkipButtonStopsTheNarration()
     {
         Game.Load("Level_Skip");
-        ClickOn("SkipButton");
+        Game.ClickOn("SkipButton");
         Host.Frame(5);
         Assert.False(Game.Find<AudioSource>("Sebae").isPlaying);
         Assert.Null(GameObject.Find("SkipButton"));

@@ -11,19 +11,15 @@ public class CoreLoopTests
     /// <summary>A car from the shooter's prefab, sliding along +z at 10 through the goal zone's x.</summary>
     static GameObject SendCar()
     {
-        GameObject car = Object.Instantiate(Game.Find<CarShooter>("CarShooter").cars[0]);
-        car.transform.position = new Vector3(7, 0, -3);
-        Rigidbody rb = car.GetComponent<Rigidbody>();
-        rb.useGravity = false;
-        rb.velocity = new Vector3(0, 0, 10);
+        GameObject car = Game.ParkedCar(new Vector3(7, 0, -3));
+        car.GetComponent<Rigidbody>().velocity = new Vector3(0, 0, 10);
         Host.Frame(20);
         return car;
     }
 
     static void NextClicked()
     {
-        Game.MouseAt(GameObject.Find("NextButton").transform.position);
-        Game.Click(0);
+        Game.ClickOn("NextButton");
         Host.Frame(30);
     }
 

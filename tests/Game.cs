@@ -36,6 +36,23 @@ public static class Game
         Host.Frame();
     }
 
+    public static void ClickOn(Vector3 world)
+    {
+        MouseAt(world);
+        Click(0);
+    }
+
+    public static void ClickOn(string name) => ClickOn(GameObject.Find(name).transform.position);
+
+    /// <summary>A car from the level's shooter, held still at position.</summary>
+    public static GameObject ParkedCar(Vector3 position)
+    {
+        GameObject car = Object.Instantiate(Find<CarShooter>("CarShooter").cars[0]);
+        car.transform.position = position;
+        car.GetComponent<Rigidbody>().useGravity = false;
+        return car;
+    }
+
     public static void Key(KeyCode key)
     {
         Host.Press(key);

@@ -6,12 +6,6 @@ public class SurveyorTests
 {
     static SurveyorDeploy Deploy => Game.Find<SurveyorDeploy>("ToolButton_DeploySurveyor");
 
-    static void ClickOn(Vector3 world)
-    {
-        Game.MouseAt(world);
-        Game.Click(0);
-    }
-
     [Fact]
     public void TheSurveyorFollowsTheMouseDeploysOnAClickAndExitsOnTab()
     {
@@ -27,7 +21,7 @@ public class SurveyorTests
         Game.MouseAt(new Vector3(1, 0, 1));
         Assert.Equal(new Vector3(1, 0, 1), surveyor.position);
 
-        ClickOn(new Vector3(1, 0, 1));
+        Game.ClickOn(new Vector3(1, 0, 1));
         Assert.Equal(SurveyorDeploy.DeployState.deployed, Deploy.DepState);
         GameObject mainCamera = GameObject.Find("Main Camera");
         Assert.False(mainCamera.GetComponent<Camera>().enabled || mainCamera.GetComponent<AudioListener>().enabled);
@@ -82,7 +76,7 @@ public class SurveyorTests
     {
         Game.Load();
         Game.Key(KeyCode.Alpha3);
-        ClickOn(new Vector3(1, 0, 1));
+        Game.ClickOn(new Vector3(1, 0, 1));
         Rigidbody fps = Game.Find<Rigidbody>("RushFPSPlayer");
         fps.transform.position = new Vector3(0, -30, 0);
         fps.angularVelocity = Vector3.one;
@@ -97,21 +91,18 @@ public class SurveyorTests
         Assert.Equal(new Vector3(1, 0.25f, 1), surveyor.position);
     }
 
-    static (GameObject, Rigidbody) Body(string name, string tag, Vector3 position)
+    static void Car(string name, float speed)
     {
-        GameObject g = new GameObject(name) { tag = tag };
-        g.transform.position = position;
-        g.AddComponent<BoxCollider>();
-        Rigidbody rb = g.AddComponent<Rigidbody>();
-        rb.useGravity = false;
-        return (g, rb);
+        GameObject car = Game.Box(name, new Vector3(0, 0, 3), true);
+        car.tag = "Car";
+        car.GetComponent<Rigidbody>().velocity = new Vector3(0, 0, speed);
     }
 
     [Fact]
     public void AFastCarKillsTheFirstPersonPlayerAndASlowOneDoesNot()
     {
         Host.Reset();
-        var (player, _) = Body("FPSPlayer", "Player", Vector3.zero);
+        GameObject player = Game.Box("FPSPlayer", Vector3.zero, true);
         RushController rCon = player.AddComponent<RushController>();
         rCon.moveSpeed = 5;
         FPSPlayerDeath death = player.AddComponent<FPSPlayerDeath>();
@@ -121,11 +112,11 @@ public class SurveyorTests
         death.deadClips = new[] { Level.Clip("scream", 1) };
         (death.deadHeight, death.killSpeed) = (1, 5);
 
-        Body("SlowCar", "Car", new Vector3(0, 0, 3)).Item2.velocity = new Vector3(0, 0, -4);
+        Car("SlowCar", -4);
         Host.Frame(40);
         Assert.False(death.deadScreen.activeSelf);
 
-        Body("FastCar", "Car", new Vector3(0, 0, 3)).Item2.velocity = new Vector3(0, 0, -6);
+        Car("FastCar", -6);
         Host.Frame(40);
         Assert.True(death.deadScreen.activeSelf && death.source.isPlaying);
         Assert.True(rCon.lockMovement && rCon.lockCamera && !rCon.enabled && rCon.moveSpeed == 0);
@@ -141,9 +132,7 @@ public class SurveyorTests
     {
         Game.Load();
         new GameObject("CarViewer").AddComponent<FirstPersonCarView>();
-        GameObject car = Object.Instantiate(Game.Find<CarShooter>("CarShooter").cars[0]);
-        car.transform.position = new Vector3(-1, 1, 1);
-        car.GetComponent<Rigidbody>().useGravity = false;
+        GameObject car = Game.ParkedCar(new Vector3(-1, 1, 1));
         Game.MouseAt(car.transform.position);
         Game.Key(KeyCode.C);
         Camera orbit = Game.Find<Camera>("Main Camera");

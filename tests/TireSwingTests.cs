@@ -4,15 +4,6 @@ using Xunit;
 
 public class TireSwingTests
 {
-    static GameObject BoxAt(string name, Vector3 position, Transform parent = null)
-    {
-        GameObject g = new GameObject(name);
-        g.transform.parent = parent;
-        g.transform.localPosition = position;
-        g.AddComponent<BoxCollider>();
-        return g;
-    }
-
     [Fact]
     public void APlayerRunningIntoTheTireRidesItPushesItAndJumpsOff()
     {
@@ -22,12 +13,12 @@ public class TireSwingTests
         tireBody.useGravity = false;
         TireSwing swing = tire.AddComponent<TireSwing>();
         (swing.leftOffset, swing.playerSetMass, swing.forMult, swing.dismJumpVel) = (new Vector3(-1, 0, 0), 0.1f, 10, 50);
-        GameObject side = BoxAt("LeftSide", new Vector3(-1, 0, 0), tire.transform);
+        GameObject side = Game.Box("LeftSide", new Vector3(-1, 0, 0), false, tire.transform);
         side.GetComponent<BoxCollider>().isTrigger = true;
         TireSwingColliderMessenger messenger = side.AddComponent<TireSwingColliderMessenger>();
         (messenger.tSwing, messenger.isLeft) = (swing, true);
 
-        GameObject player = BoxAt("Player", new Vector3(-4, 0, 0));
+        GameObject player = Game.Box("Player", new Vector3(-4, 0, 0));
         player.tag = "Player";
         new GameObject("Look").transform.parent = player.transform;
         Rigidbody body = player.AddComponent<Rigidbody>();
@@ -55,7 +46,7 @@ public class TireSwingTests
         Assert.Equal(50 * 0.02f - 9.81f * 0.02f, body.velocity.y, 3);
 
         body.isKinematic = true;
-        BoxAt("Floor", player.transform.position + new Vector3(0, -0.55f, 0));
+        Game.Box("Floor", player.transform.position + new Vector3(0, -0.55f, 0));
         Host.Frame();
         Assert.True(rCon.enabled);
         Assert.Null(player.GetComponent<TireSwingLandingReenabler>());
@@ -78,7 +69,7 @@ public class TireSwingTests
         RushController rCon = player.AddComponent<RushController>();
         rCon.enabled = false;
         player.AddComponent<TireSwingRushEnabler>();
-        GameObject below = BoxAt("Below", new Vector3(0, -0.7f, 0));
+        GameObject below = Game.Box("Below", new Vector3(0, -0.7f, 0));
         below.layer = LayerMask.NameToLayer("Tire");
         Host.Frame();
         Assert.False(rCon.enabled);
