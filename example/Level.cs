@@ -117,6 +117,7 @@ public static class Level
     public static GameObject Car()
     {
         GameObject car = Host.Prefab("Car");
+        car.tag = "Car";
         car.AddComponent<Rigidbody>();
         car.AddComponent<CarHasHitGoal>();
         car.AddComponent<AudioSource>();

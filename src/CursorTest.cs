@@ -17,8 +17,6 @@ public class CursorTest : MonoBehaviour
         float mouseX = Input.GetAxis("Mouse X");
         float mouseY = Input.GetAxis("Mouse Y");
         Vector3 pos = transform.localPosition;
-        // Both bound checks can add the same movement, so a move inside the bounds is applied
-        // twice.
         if(pos.x +(mouseX * moveMult) > minX)
         {
             pos.x += (mouseX * moveMult);
@@ -27,11 +25,7 @@ public class CursorTest : MonoBehaviour
         {
             pos.x = minX;
         }
-        if (pos.x + (mouseX * moveMult) < maxX)
-        {
-            pos.x += (mouseX * moveMult);
-        }
-        else
+        if (pos.x > maxX)
         {
             pos.x = maxX;
         }
@@ -43,11 +37,7 @@ public class CursorTest : MonoBehaviour
         {
             pos.y = minY;
         }
-        if (pos.y + (mouseY * moveMult) < maxY)
-        {
-            pos.y += (mouseY * moveMult);
-        }
-        else
+        if (pos.y > maxY)
         {
             pos.y = maxY;
         }

@@ -102,17 +102,14 @@ public class HandController : MonoBehaviour {
 
 			//KB and M control
 			Vector3 kbmRendPos = rendGimTr.transform.localPosition;
-			// The gimbal is clamped to minX..maxX and minY..maxY in local space. In range, both
-			// checks on an axis pass, so the step is added twice.
+			// The gimbal is clamped to minX..maxX and minY..maxY in local space.
 			if(kbmRendPos.x + xMov* rendCamSpeed > minX){
 				kbmRendPos.x += xMov * rendCamSpeed;
 			}else{
 				kbmRendPos.x = minX;
 			}
 
-			if(kbmRendPos.x + xMov * rendCamSpeed < maxX){
-				kbmRendPos.x += xMov * rendCamSpeed;
-			}else{
+			if(kbmRendPos.x > maxX){
 				kbmRendPos.x = maxX;
 			}
 
@@ -122,9 +119,7 @@ public class HandController : MonoBehaviour {
 				kbmRendPos.y = minY;
 			}
 
-			if(kbmRendPos.y + yMov * rendCamSpeed < maxY){
-				kbmRendPos.y += yMov * rendCamSpeed;
-			}else{
+			if(kbmRendPos.y > maxY){
 				kbmRendPos.y = maxY;
 			}
 				

@@ -72,6 +72,16 @@ public static class Game
         return g;
     }
 
+    /// <summary>A copy of the level's car at z 3, driving along z at the given speed.</summary>
+    public static GameObject Car(float speed)
+    {
+        GameObject car = Object.Instantiate(Level.Car());
+        car.transform.position = new Vector3(0, 0, 3);
+        Rigidbody body = car.GetComponent<Rigidbody>();
+        (body.useGravity, body.velocity) = (false, new Vector3(0, 0, speed));
+        return car;
+    }
+
     /// <summary>Sets a private serialized field, as the editor does.</summary>
     public static void Set(object target, string field, object value) =>
         target.GetType().GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(target, value);

@@ -133,8 +133,13 @@ public class MapTests
     {
         Load(1);
         HandController hand = Game.Find<HandController>("Hand");
-        Host.SetAxis("Mouse X", 1);
+        Host.SetAxis("Mouse X", -1);
+        Host.Frame();
+        Assert.Equal(-1, hand.rendGimTr.position.x, 4);
         Host.Frame(5);
+        Assert.Equal(-3, hand.rendGimTr.position.x, 4);
+        Host.SetAxis("Mouse X", 1);
+        Host.Frame(10);
         Assert.Equal(3, hand.rendGimTr.position.x, 4);
         Host.SetAxis("Mouse X", 0);
         Game.Click(0);

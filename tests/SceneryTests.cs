@@ -94,9 +94,13 @@ public class SceneryTests
         Host.SetAxis("Mouse X", 0.2f);
         Host.SetAxis("Mouse Y", 0.5f);
         Host.Frame();
-        Assert.Equal(0.4f, test.transform.localPosition.x, 4);
+        Assert.Equal(new Vector3(0.2f, 0.5f, 0), test.transform.localPosition);
         Host.Frame(5);
         Assert.Equal(new Vector3(1, 1, 0), test.transform.localPosition);
+        Host.SetAxis("Mouse X", -0.3f);
+        Host.SetAxis("Mouse Y", -0.7f);
+        Host.Frame(10);
+        Assert.Equal(new Vector3(-1, -1, 0), test.transform.localPosition);
 
         LineRenderer line = Add<LineRenderer>("Cord");
         line.positionCount = 5;
@@ -140,9 +144,7 @@ public class SceneryTests
     {
         Host.Reset();
         BumpByCar bump = Game.Box("Bump", Vector3.zero).AddComponent<BumpByCar>();
-        GameObject car = Game.Box("Car", new Vector3(0, 0, 3), true);
-        car.tag = "Car";
-        car.GetComponent<Rigidbody>().velocity = new Vector3(0, 0, -10);
+        GameObject car = Game.Car(-10);
         Host.Frame(14);
         Assert.InRange((bump.transform.up - Vector3.up).magnitude, 1e-6f, 0.2f);
         Host.Frame(300);

@@ -91,13 +91,6 @@ public class SurveyorTests
         Assert.Equal(new Vector3(1, 0.25f, 1), surveyor.position);
     }
 
-    static void Car(string name, float speed)
-    {
-        GameObject car = Game.Box(name, new Vector3(0, 0, 3), true);
-        car.tag = "Car";
-        car.GetComponent<Rigidbody>().velocity = new Vector3(0, 0, speed);
-    }
-
     [Fact]
     public void AFastCarKillsTheFirstPersonPlayerAndASlowOneDoesNot()
     {
@@ -112,11 +105,11 @@ public class SurveyorTests
         death.deadClips = new[] { Level.Clip("scream", 1) };
         (death.deadHeight, death.killSpeed) = (1, 5);
 
-        Car("SlowCar", -4);
+        Game.Car(-4);
         Host.Frame(40);
         Assert.False(death.deadScreen.activeSelf);
 
-        Car("FastCar", -6);
+        Game.Car(-6);
         Host.Frame(40);
         Assert.True(death.deadScreen.activeSelf && death.source.isPlaying);
         Assert.True(rCon.lockMovement && rCon.lockCamera && !rCon.enabled && rCon.moveSpeed == 0);

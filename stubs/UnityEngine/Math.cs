@@ -1,5 +1,5 @@
 // Stand-in for the engine's math types (Vector2, Vector3, Quaternion, Mathf, Color, Ray, Random,
-// AnimationCurve): the plain behaviour that shared/ENGINE.md describes, written for this project.
+// AnimationCurve): the plain behaviour, written for this project.
 using System;
 
 namespace UnityEngine

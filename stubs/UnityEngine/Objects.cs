@@ -1,5 +1,5 @@
 // Stand-in for the engine's object model (Object, GameObject, Component, Transform, Behaviour,
-// MonoBehaviour): lifecycle and hierarchy as shared/ENGINE.md describes, run by Host.
+// MonoBehaviour): lifecycle and hierarchy, run by Host.
 using System;
 using System.Collections;
 using System.Collections.Generic;

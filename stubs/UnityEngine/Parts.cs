@@ -1,5 +1,5 @@
 // Stand-in for the engine's other parts (camera, meshes, renderers, audio, lines, text, UI,
-// TextMesh Pro and ProBuilder): plain data holders with the behaviour shared/ENGINE.md describes.
+// TextMesh Pro and ProBuilder): plain data holders with the behaviour the scripts use.
 using System;
 using System.Collections.Generic;
 

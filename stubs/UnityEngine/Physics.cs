@@ -1,5 +1,5 @@
 // Stand-in for the engine's physics: colliders, rigidbodies, raycasts and overlap events, plain
-// as shared/ENGINE.md describes (no contacts are resolved).
+// (no contacts are resolved).
 using System.Collections.Generic;
 
 namespace UnityEngine
