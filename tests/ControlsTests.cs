@@ -78,7 +78,7 @@ public class ControlsTests
     {
         Game.Load();
         CarDeleter deleter = Game.Find<CarDeleter>("Player");
-        GameObject first = Game.ParkedCar(new Vector3(-1, 1, 1)), second = Game.ParkedCar(new Vector3(1, 1, 1));
+        GameObject first = Game.Car(new Vector3(-1, 1, 1)), second = Game.Car(new Vector3(1, 1, 1));
         Game.MouseAt(first.transform.position);
         Game.Click(0);
         Assert.True(first != null);

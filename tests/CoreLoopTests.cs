@@ -11,8 +11,7 @@ public class CoreLoopTests
     /// <summary>A car from the shooter's prefab, sliding along +z at 10 through the goal zone's x.</summary>
     static GameObject SendCar()
     {
-        GameObject car = Game.ParkedCar(new Vector3(7, 0, -3));
-        car.GetComponent<Rigidbody>().velocity = new Vector3(0, 0, 10);
+        GameObject car = Game.Car(new Vector3(7, 0, -3), 10);
         Host.Frame(20);
         return car;
     }

@@ -44,15 +44,6 @@ public static class Game
 
     public static void ClickOn(string name) => ClickOn(GameObject.Find(name).transform.position);
 
-    /// <summary>A car from the level's shooter, held still at position.</summary>
-    public static GameObject ParkedCar(Vector3 position)
-    {
-        GameObject car = Object.Instantiate(Find<CarShooter>("CarShooter").cars[0]);
-        car.transform.position = position;
-        car.GetComponent<Rigidbody>().useGravity = false;
-        return car;
-    }
-
     public static void Key(KeyCode key)
     {
         Host.Press(key);
@@ -64,19 +55,18 @@ public static class Game
     /// <summary>An object with a box collider, and a rigidbody without gravity when body is set.</summary>
     public static GameObject Box(string name, Vector3 position, bool body = false, Transform parent = null)
     {
-        GameObject g = new GameObject(name);
-        g.transform.parent = parent;
-        g.transform.localPosition = position;
+        GameObject g = Level.Make(name, parent, null, position);
         g.AddComponent<BoxCollider>();
         if (body) g.AddComponent<Rigidbody>().useGravity = false;
         return g;
     }
 
-    /// <summary>A copy of the level's car at z 3, driving along z at the given speed.</summary>
-    public static GameObject Car(float speed)
+    /// <summary>A copy of the level's car at position, without gravity, driving along z at speed.</summary>
+    public static GameObject Car(Vector3 position, float speed = 0)
     {
         GameObject car = Object.Instantiate(Level.Car());
-        car.transform.position = new Vector3(0, 0, 3);
+        car.transform.parent = GameObject.Find("CarContainer")?.transform;
+        car.transform.position = position;
         Rigidbody body = car.GetComponent<Rigidbody>();
         (body.useGravity, body.velocity) = (false, new Vector3(0, 0, speed));
         return car;

@@ -144,7 +144,7 @@ public class SceneryTests
     {
         Host.Reset();
         BumpByCar bump = Game.Box("Bump", Vector3.zero).AddComponent<BumpByCar>();
-        GameObject car = Game.Car(-10);
+        GameObject car = Game.Car(new Vector3(0, 0, 3), -10);
         Host.Frame(14);
         Assert.InRange((bump.transform.up - Vector3.up).magnitude, 1e-6f, 0.2f);
         Host.Frame(300);

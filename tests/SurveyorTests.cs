@@ -105,11 +105,11 @@ public class SurveyorTests
         death.deadClips = new[] { Level.Clip("scream", 1) };
         (death.deadHeight, death.killSpeed) = (1, 5);
 
-        Game.Car(-4);
+        Game.Car(new Vector3(0, 0, 3), -4);
         Host.Frame(40);
         Assert.False(death.deadScreen.activeSelf);
 
-        Game.Car(-6);
+        Game.Car(new Vector3(0, 0, 3), -6);
         Host.Frame(40);
         Assert.True(death.deadScreen.activeSelf && death.source.isPlaying);
         Assert.True(rCon.lockMovement && rCon.lockCamera && !rCon.enabled && rCon.moveSpeed == 0);
@@ -125,7 +125,7 @@ public class SurveyorTests
     {
         Game.Load();
         new GameObject("CarViewer").AddComponent<FirstPersonCarView>();
-        GameObject car = Game.ParkedCar(new Vector3(-1, 1, 1));
+        GameObject car = Game.Car(new Vector3(-1, 1, 1));
         Game.MouseAt(car.transform.position);
         Game.Key(KeyCode.C);
         Camera orbit = Game.Find<Camera>("Main Camera");

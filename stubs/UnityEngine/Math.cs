@@ -197,16 +197,16 @@ namespace UnityEngine
 
     public struct Keyframe
     {
-        public float time, value, inTangent, outTangent;
-        public Keyframe(float time, float value) { this.time = time; this.value = value; inTangent = outTangent = 0; }
+        public float time, value;
+        public Keyframe(float time, float value) { this.time = time; this.value = value; }
     }
 
     public class AnimationCurve
     {
-        public Keyframe[] keys;
+        readonly Keyframe[] keys;
         public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
 
-        /// <summary>Hermite between neighbouring keys with their tangents, clamped at the ends.</summary>
+        /// <summary>Eases between neighbouring keys with flat tangents, clamped at the ends.</summary>
         public float Evaluate(float t)
         {
             if (keys.Length == 0) return 0;
@@ -215,9 +215,8 @@ namespace UnityEngine
             {
                 Keyframe a = keys[i - 1], b = keys[i];
                 if (t > b.time) continue;
-                float dt = b.time - a.time, s = (t - a.time) / dt, s2 = s * s, s3 = s2 * s;
-                return (2 * s3 - 3 * s2 + 1) * a.value + (s3 - 2 * s2 + s) * dt * a.outTangent
-                    + (-2 * s3 + 3 * s2) * b.value + (s3 - s2) * dt * b.inTangent;
+                float s = (t - a.time) / (b.time - a.time);
+                return a.value + (b.value - a.value) * s * s * (3 - 2 * s);
             }
             return keys[keys.Length - 1].value;
         }

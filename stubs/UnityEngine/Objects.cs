@@ -102,11 +102,10 @@ namespace UnityEngine
 
     public class Component : Object
     {
-        internal GameObject gameObjectRef;
-        public GameObject gameObject { get => gameObjectRef; internal set { gameObjectRef = value; } }
-        public Transform transform => gameObjectRef.transform;
-        public string tag => gameObjectRef.tag;
-        public T GetComponent<T>() where T : class => gameObjectRef.GetComponent<T>();
+        public GameObject gameObject { get; internal set; }
+        public Transform transform => gameObject.transform;
+        public string tag => gameObject.tag;
+        public T GetComponent<T>() where T : class => gameObject.GetComponent<T>();
     }
 
     public class Transform : Component, IEnumerable

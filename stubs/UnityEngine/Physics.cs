@@ -61,19 +61,18 @@ namespace UnityEngine
 
     public class BoxCollider : Collider
     {
-        public Vector3 center;
         public Vector3 size = Vector3.one;
 
         internal override IEnumerable<Vector3> Corners()
         {
             for (int i = 0; i < 8; i++)
-                yield return transform.TransformPoint(center + Vector3.Scale(size * 0.5f, new Vector3((i & 1) * 2 - 1, (i & 2) - 1, (i & 4) / 2 - 1)));
+                yield return transform.TransformPoint(Vector3.Scale(size * 0.5f, new Vector3((i & 1) * 2 - 1, (i & 2) - 1, (i & 4) / 2 - 1)));
         }
 
         internal override float Hit(Vector3 origin, Vector3 dir, out Vector3 normal, out int triangle)
         {
             normal = Vector3.zero; triangle = -1;
-            Vector3 o = transform.InverseTransformPoint(origin) - center;
+            Vector3 o = transform.InverseTransformPoint(origin);
             Vector3 d = transform.InverseTransformPoint(origin + dir) - transform.InverseTransformPoint(origin);
             float[] os = { o.x, o.y, o.z }, ds = { d.x, d.y, d.z }, hs = { size.x / 2, size.y / 2, size.z / 2 };
             float tmin = float.MinValue, tmax = float.MaxValue;
@@ -185,10 +184,8 @@ namespace UnityEngine
 
     public class Collision
     {
-        public Collider collider;
         public Rigidbody rigidbody;
         public Transform transform;
-        public GameObject gameObject;
         public Vector3 relativeVelocity;
     }
 
@@ -265,7 +262,7 @@ namespace UnityEngine
             Rigidbody rb = other.attachedRigidbody, own = self.attachedRigidbody;
             return new Collision
             {
-                collider = other, rigidbody = rb, transform = rb?.transform ?? other.transform, gameObject = other.gameObject,
+                rigidbody = rb, transform = rb?.transform ?? other.transform,
                 relativeVelocity = (rb?.velocity ?? Vector3.zero) - (own?.velocity ?? Vector3.zero)
             };
         }
