@@ -71,7 +71,7 @@ public class Button_Toolbar : MonoBehaviour
                     rotVel = minVelJump;
                 }
                 rotVel += rotAccel;
-                if(sphereMeshRend.material != white_bright)
+                if(sphereMeshRend.sharedMaterial != white_bright)
                 {
                     sphereMeshRend.material = white_bright;
                 }
@@ -82,13 +82,18 @@ public class Button_Toolbar : MonoBehaviour
                 // rotDrag below 1 slows the spin; for example 0.9 leaves about 35 percent after 10
                 // frames.
                 rotVel *= rotDrag;
+
+                if(sphereMeshRend.sharedMaterial != white)
+                {
+                    sphereMeshRend.material = white;
+                }
             }
         }
         else
         {
             rotVel *= rotDrag;
 
-            if(sphereMeshRend.material != white)
+            if(sphereMeshRend.sharedMaterial != white)
             {
                 sphereMeshRend.material = white;
             }

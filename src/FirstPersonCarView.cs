@@ -17,7 +17,7 @@ public class FirstPersonCarView : MonoBehaviour {
     void Update()
     {
         if(Input.GetKeyDown(KeyCode.C)) {
-			Ray mRay = Camera.main.ScreenPointToRay(Input.mousePosition);
+			Ray mRay = orbitCam.ScreenPointToRay(Input.mousePosition);
             LayerMask layerMask = LayerMask.GetMask("Car");
 			RaycastHit hit;
 			if (Physics.Raycast(mRay, out hit, 999f, layerMask )) {

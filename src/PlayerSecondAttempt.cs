@@ -41,7 +41,7 @@ public class PlayerSecondAttempt : MonoBehaviour
             //Raise or lower verts near hit.point
             for (int i = 0; i < modifiedVerts.Length; i++)
             {
-                var v = modifiedVerts[i] - hit.point;
+                var v = ground.transform.TransformPoint(modifiedVerts[i]) - hit.point;
                 float timeDist = 1;
                 // The step shrinks the farther the hit point is from the world origin: strength 2
                 // at origin gives 2, at distance 3 it gives 2/10 = 0.2.

@@ -96,7 +96,7 @@ public class SuccessZone : MonoBehaviour
 
     void ColorTextForScoreDec()
     {
-        float percent = timeSinceScoreDec / timeUntilScoreDec;
+        float percent = timeUntilScoreDec > 0 ? timeSinceScoreDec / timeUntilScoreDec : 0;
         Color col = text.faceColor;
         // Alpha fades from 1 at a fresh reset to 0.5 right before a decay, for example at half the
         // interval it is 0.75.

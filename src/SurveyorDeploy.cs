@@ -117,7 +117,7 @@ public class SurveyorDeploy : MonoBehaviour
 				}
 				rotVel += rotAccel;
 				
-				if(sphereMeshRend.material != white_bright)
+				if(sphereMeshRend.sharedMaterial != white_bright)
                 {
 					sphereMeshRend.material = white_bright;
 				}
@@ -125,6 +125,11 @@ public class SurveyorDeploy : MonoBehaviour
 			else
             {
 				rotVel *= rotDrag;
+
+				if (sphereMeshRend.sharedMaterial != white)
+				{
+					sphereMeshRend.material = white;
+				}
 			}
 
 		}
@@ -132,7 +137,7 @@ public class SurveyorDeploy : MonoBehaviour
         {
 			rotVel *= rotDrag;
 
-			if (sphereMeshRend.material != white)
+			if (sphereMeshRend.sharedMaterial != white)
 			{
 				sphereMeshRend.material = white;
 			}

@@ -79,6 +79,7 @@ public class TireSwing : MonoBehaviour
         playerGO.transform.parent = null;
         playerGO.GetComponent<Rigidbody>().mass = playerOrigMass;
         playerGO.GetComponent<RushController>().moveSpeed = origMoveSpeed;
+        playerGO.GetComponent<RushController>().lockCamera = false;
         playerGO.gameObject.GetComponent<Rigidbody>().isKinematic = false;
         playerGO.gameObject.GetComponent<Rigidbody>().useGravity = true;
         playerGO.gameObject.GetComponent<Rigidbody>().detectCollisions = true;

@@ -81,6 +81,7 @@ public class CoreLoopTests
         SuccessZone zone = Game.Find<SuccessZone>("GoalZone");
         TextMeshProUGUI text = Game.Find<TextMeshProUGUI>("ZoneText");
         Assert.Equal("0/2", text.text);
+        Assert.Equal(1, text.faceColor.a);
 
         GameObject car = SendCar();
         Assert.Equal("1/2", text.text);

@@ -137,6 +137,12 @@ public class SceneryTests
         Host.PressMouse(1);
         Host.Frame();
         Assert.Equal(2 - 2f / 5, mesh.vertices[3].y, 4);
+        Host.ReleaseMouse(1);
+        ground.transform.position = new Vector3(2, 0, 0);
+        Game.MouseAt(new Vector3(2, 1.6f, 0));
+        Host.PressMouse(0);
+        Host.Frame();
+        Assert.InRange(mesh.vertices[3].y, 1.8f, 1.9f);
     }
 
     [Fact]

@@ -131,8 +131,13 @@ public class SurveyorTests
         Camera orbit = Game.Find<Camera>("Main Camera");
         Assert.False(orbit.enabled);
         Assert.True(car.transform.GetChild(0).GetComponent<Camera>().enabled);
+        GameObject other = Game.Car(new Vector3(1, 1, 1));
+        Vector3 screen = orbit.WorldToScreenPoint(other.transform.position);
+        Host.MoveMouse(screen.x, screen.y);
+        Game.Key(KeyCode.C);
+        Assert.True(other.transform.GetChild(0).GetComponent<Camera>().enabled);
 
-        Object.Destroy(car);
+        Object.Destroy(other);
         Host.Frame(2);
         Assert.True(orbit.enabled);
     }

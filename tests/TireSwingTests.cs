@@ -41,7 +41,7 @@ public class TireSwingTests
         Host.PressButton("Jump");
         Host.Frame(2);
         Assert.Null(player.transform.parent);
-        Assert.True(!body.isKinematic && body.detectCollisions && body.mass == 1 && rCon.moveSpeed == 5 && !rCon.enabled);
+        Assert.True(!body.isKinematic && body.detectCollisions && body.mass == 1 && rCon.moveSpeed == 5 && !rCon.enabled && !rCon.lockCamera);
         Assert.Equal(2 * tireBody.velocity.z, body.velocity.z, 3);
         Assert.Equal(50 * 0.02f - 9.81f * 0.02f, body.velocity.y, 3);
 

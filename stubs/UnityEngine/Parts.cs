@@ -93,6 +93,7 @@ namespace UnityEngine
     public class Renderer : Component
     {
         public Material material;
+        public Material sharedMaterial => material;
     }
 
     public class MeshRenderer : Renderer { }
