@@ -39,6 +39,7 @@ public class CarTorqueEvtenix : MonoBehaviour {
     void Start() {
         Vector3 centerOfMass = rb.centerOfMass;
         centerOfMass.z = -0.00f;
+        rb.centerOfMass = centerOfMass;
 
         // Corners are local offsets, so changing trackWidth or wheelbase after Start has no effect
         // until the next Start.

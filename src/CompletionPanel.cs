@@ -49,6 +49,7 @@ public class CompletionPanel : MonoBehaviour
 	        if(viewCarHasHit){
 	        	print ("current car is null or has hit goal");
 	        	GameObject carParent = GameObject.Find("CarContainer");
+	        	currentCarView.transform.GetChild(0).GetComponent<Camera>().enabled = false;
 	        	// Takes the last child of CarContainer, assumed to be the newest car; its first
 	        	// child must hold a Camera.
 	        	currentCarView = carParent.transform.GetChild(carParent.transform.childCount - 1).gameObject;

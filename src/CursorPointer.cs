@@ -31,7 +31,10 @@ public class CursorPointer : MonoBehaviour
     {
         m_Camera = GetComponent<Camera>();
 
-        m_Cursor = Instantiate(m_CursorPrefab);
+        if (m_Cursor == null)
+        {
+            m_Cursor = Instantiate(m_CursorPrefab);
+        }
 
         m_Cutout = m_Cursor.GetComponentInChildren<CutoutGrow>();
     }

@@ -180,7 +180,7 @@ public class HandController : MonoBehaviour {
 			}else{
 				//we haven't selected, so do selection raycast
 				Ray clickRay = new Ray(renderCamTr.position, renderCamTr.forward);
-				Debug.DrawRay(clickRay.origin, clickRay.origin + Vector3.forward, Color.black, 3);
+				Debug.DrawRay(clickRay.origin, clickRay.direction, Color.black, 3);
 
 				RaycastHit hitInfo;
 				if(Physics.Raycast(clickRay, out hitInfo)){

@@ -38,8 +38,7 @@ public class PauseMenuButton : MonoBehaviour
         RaycastHit hit;
 
         LayerMask mask = LayerMask.GetMask("PauseMenu");
-        // Any PauseMenu hit that is another button leaves this one highlighted; it resets only
-        // when the ray hits nothing on the layer.
+        // A highlighted button resets when the ray hits another button or nothing on the layer.
         if (Physics.Raycast(ray, out hit, 999f, mask))
         {
             if (hit.transform == this.transform && isMouseOver == false)
@@ -47,6 +46,10 @@ public class PauseMenuButton : MonoBehaviour
                 //call highlight text
                 TextHighlight();
                 isMouseOver = true;
+            }
+            else if (hit.transform != this.transform && isMouseOver == true)
+            {
+                ResetText();
             }
 
         }

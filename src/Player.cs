@@ -164,10 +164,9 @@ public class Player : MonoBehaviour
             {
                 raiseAmount = this.raiseAmount;
             }
-            // lowerAmount is not used; lowering is simply -raiseAmount.
             if (moveUp == false)
             {
-                raiseAmount = -this.raiseAmount;
+                raiseAmount = -this.lowerAmount;
             }
 
             if (isBig)
