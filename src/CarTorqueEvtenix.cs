@@ -64,7 +64,7 @@ public class CarTorqueEvtenix : MonoBehaviour {
 
                 // Spring force grows with compression: raycastDistance 1, hit at 0.4 and
                 // springRate 10 give 6.
-                float distance = (raycastDistance - hit.distance) * springRate;
+                float springForce = (raycastDistance - hit.distance) * springRate;
 
                 Vector3 pointVelocity = rb.GetPointVelocity(wPos);
 
@@ -74,18 +74,16 @@ public class CarTorqueEvtenix : MonoBehaviour {
                 damping = -Mathf.Clamp(damping, -2, 2) * damperRate;
 
                 // spring
-                rb.AddForceAtPosition(hit.normal * (distance + damping), wPos);
+                rb.AddForceAtPosition(hit.normal * (springForce + damping), wPos);
             }
         }
 
         if (anchored) {
             // torque
-            Vector3 localVel = rb.velocity;
-            Vector3 velocityDir = transform.InverseTransformDirection(localVel);
-            // This is the local sideways (x) velocity; the yaw torque and the sideways drag both
-            // use it.
-            float absForwVel = velocityDir.x;
-            float yaw = torqueByVelocityCurve.Evaluate(Mathf.Abs(absForwVel)) * Mathf.Sign(absForwVel) * torqueVelocityMult;
+            Vector3 rbVelocity = rb.velocity;
+            Vector3 localVelocity = transform.InverseTransformDirection(rbVelocity);
+            float localVelocityX = localVelocity.x;
+            float yaw = torqueByVelocityCurve.Evaluate(Mathf.Abs(localVelocityX)) * Mathf.Sign(localVelocityX) * torqueVelocityMult;
 
             float yawDamping = transform.InverseTransformDirection(rb.angularVelocity).y;
             // Yaw spin is clamped to ±1 before damping, so yaw damping never exceeds yawDragMult.
@@ -95,12 +93,12 @@ public class CarTorqueEvtenix : MonoBehaviour {
             rb.AddRelativeTorque(0, yaw + yawDamping, 0);
 
             // thrust
-            float orientedSpeedRatio = Mathf.Clamp(velocityDir.z, 0, float.PositiveInfinity);
+            float orientedSpeedRatio = Mathf.Clamp(localVelocity.z, 0, float.PositiveInfinity);
             // Backward motion makes orientedSpeedRatio 0, so the curve is read at its start while
-            // the thrust sign follows velocityDir.z.
-            float thrust = thrustByVelocityCurve.Evaluate(orientedSpeedRatio) * velocityDir.z * thrustVelocityMult;
+            // the thrust sign follows localVelocity.z.
+            float thrust = thrustByVelocityCurve.Evaluate(orientedSpeedRatio) * localVelocity.z * thrustVelocityMult;
 
-            rb.AddRelativeForce(-absForwVel * sidewaysDragMult, 0, thrust);
+            rb.AddRelativeForce(-localVelocityX * sidewaysDragMult, 0, thrust);
 
             // Pushes along transform.forward only while speed is below minSpeed, so a grounded car
             // keeps creeping forward.
@@ -115,16 +113,16 @@ public class CarTorqueEvtenix : MonoBehaviour {
     /// before Start runs.
     /// </summary>
     void OnDrawGizmosSelected() {
-        Vector3 wheelPointsFR = new Vector3(-trackWidth * 0.5f, 0, wheelbase * 0.5f);
-        Vector3 wheelPointsFL = new Vector3(trackWidth * 0.5f, 0, wheelbase * 0.5f);
+        Vector3 wheelPointsFL = new Vector3(-trackWidth * 0.5f, 0, wheelbase * 0.5f);
+        Vector3 wheelPointsFR = new Vector3(trackWidth * 0.5f, 0, wheelbase * 0.5f);
 
-        Vector3 wheelPointsBR = new Vector3(-trackWidth * 0.5f, 0, -wheelbase * 0.5f);
-        Vector3 wheelPointsBL = new Vector3(trackWidth * 0.5f, 0, -wheelbase * 0.5f);
+        Vector3 wheelPointsBL = new Vector3(-trackWidth * 0.5f, 0, -wheelbase * 0.5f);
+        Vector3 wheelPointsBR = new Vector3(trackWidth * 0.5f, 0, -wheelbase * 0.5f);
 
-        Gizmos.DrawRay(transform.TransformPoint(wheelPointsFR), -transform.up * raycastDistance);
         Gizmos.DrawRay(transform.TransformPoint(wheelPointsFL), -transform.up * raycastDistance);
+        Gizmos.DrawRay(transform.TransformPoint(wheelPointsFR), -transform.up * raycastDistance);
 
-        Gizmos.DrawRay(transform.TransformPoint(wheelPointsBR), -transform.up * raycastDistance);
         Gizmos.DrawRay(transform.TransformPoint(wheelPointsBL), -transform.up * raycastDistance);
+        Gizmos.DrawRay(transform.TransformPoint(wheelPointsBR), -transform.up * raycastDistance);
     }
 }

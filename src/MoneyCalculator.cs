@@ -14,8 +14,8 @@ public class MoneyCalculator : MonoBehaviour
         if(LevelSuccess.levelScores.Count > 0){
         	int total = 0;
 
-        	foreach(int twy in LevelSuccess.levelScores.Values){
-        		total += twy;
+        	foreach(int score in LevelSuccess.levelScores.Values){
+        		total += score;
         	}
 
         	moneyText.text = "$" + total.ToString();

@@ -21,8 +21,8 @@ public class MouseCord : MonoBehaviour
 
 		// Spacing is distance divided by point count. Example: 1 unit over 5 points gives 0.2 on z
 		// per point.
-		float posBetweenPointsX = dist / cordLine.positionCount;
-		Vector3 distMult = new Vector3(0, 0, posBetweenPointsX);
+		float posBetweenPoints = dist / cordLine.positionCount;
+		Vector3 distMult = new Vector3(0, 0, posBetweenPoints);
 
 		int i;
 		for(i = 0; i <= cordLine.positionCount - 1; i ++){

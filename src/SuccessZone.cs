@@ -133,11 +133,11 @@ public class SuccessZone : MonoBehaviour
             }
         }
 
-        Color origColor = cubeMat.color;
+        Color cubeColor = cubeMat.color;
         // Moves 1 percent toward the original color each frame, so the white flash fades at frame
         // rate.
-        origColor = Color.Lerp(origColor, origCubeColor, .01f);
-        cubeMat.color = origColor;
+        cubeColor = Color.Lerp(cubeColor, origCubeColor, .01f);
+        cubeMat.color = cubeColor;
 
         ColorTextForScoreDec();
     }

@@ -53,7 +53,7 @@ public class VertLock : MonoBehaviour {
 				List<int> dups= mesh.GetCoincidentVertices(temp); 
 				
 				
-				bool add=false;
+				bool isCovered=false;
 				bool flagAdded=false;
 				if(v==0){
 					uniqueIndices.Add(v);
@@ -61,9 +61,7 @@ public class VertLock : MonoBehaviour {
 				}else{
 					for(int ig=0; ig<toIgnore.Count;ig++){
 						if(toIgnore[ig]==v){
-							// Here add means the vertex was already covered by an earlier
-							// coincident vertex and is skipped below.
-							add=true;
+							isCovered=true;
 							break;
 						}
 					}
@@ -71,7 +69,7 @@ public class VertLock : MonoBehaviour {
 				for(int dupi=0; dupi<dups.Count;dupi++){
 					toIgnore.Add(dups[dupi]);
 				}
-				if(!add && !flagAdded){
+				if(!isCovered && !flagAdded){
 					uniqueIndices.Add(v);
 					flagAdded=true;
 				}
