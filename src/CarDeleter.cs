@@ -35,7 +35,7 @@ public class CarDeleter : MonoBehaviour
                   source.clip=explClips[Random.Range(0,explClips.Length)];
                   source.Play();
                   Destroy(hit.transform.gameObject);
-                  GameObject expla = Instantiate(expl) as GameObject;
+                  GameObject expla = Instantiate(expl);
                   expla.transform.position=hit.point;
                   policeLevel+=crimeInc;
                 }

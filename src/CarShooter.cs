@@ -52,7 +52,7 @@ public class CarShooter : MonoBehaviour
             timeSinceLastShot+=Time.deltaTime;
             if(timeSinceLastShot >= timeBetweenShots){
 
-                GameObject newCar = Instantiate(cars[UnityEngine.Random.Range(0,cars.Length)]) as GameObject;
+                GameObject newCar = Instantiate(cars[UnityEngine.Random.Range(0,cars.Length)]);
 
                 newCar.transform.parent=carContainer.transform;
 

@@ -42,21 +42,20 @@ public class PlayerSecondAttempt : MonoBehaviour
             for (int i = 0; i < modifiedVerts.Length; i++)
             {
                 var v = ground.transform.TransformPoint(modifiedVerts[i]) - hit.point;
-                float timeDist = 1;
                 // The step shrinks the farther the hit point is from the world origin: strength 2
                 // at origin gives 2, at distance 3 it gives 2/10 = 0.2.
-                float dist = deformationStrength / (1 + hit.point.sqrMagnitude);
+                float step = deformationStrength / (1 + hit.point.sqrMagnitude);
                 // This compares squared distance with radius, so radius 4 reaches vertices about 2
                 // units away.
                 if (v.sqrMagnitude < radius)
                 {
                     if (Input.GetMouseButton(0))
                     {
-                        modifiedVerts[i] = modifiedVerts[i] + (Vector3.up * dist) / timeDist;
+                        modifiedVerts[i] = modifiedVerts[i] + Vector3.up * step;
                     }
                     else if (Input.GetMouseButton(1))
                     {
-                        modifiedVerts[i] = modifiedVerts[i] + (Vector3.down * dist) / timeDist;
+                        modifiedVerts[i] = modifiedVerts[i] + Vector3.down * step;
                     }
 
                 }

@@ -20,12 +20,11 @@ public class TireSwingRushEnabler : MonoBehaviour
         Ray ray = new Ray(transform.position, Vector3.down);
         if (!rCon.enabled && Physics.Raycast(ray, out hit, 0.5f))
         {
-            Ray ray2 = new Ray(transform.position, Vector3.down);
             RaycastHit hit2;
             LayerMask tireMask = LayerMask.GetMask("Tire");
             // The first ray accepts any layer; this one makes sure the tire is not what lies
             // below.
-            if (!Physics.Raycast(ray2, out hit2, 0.5f, tireMask))
+            if (!Physics.Raycast(ray, out hit2, 0.5f, tireMask))
             {
                 rCon.enabled = true;
             }
