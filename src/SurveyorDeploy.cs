@@ -50,8 +50,8 @@ public class SurveyorDeploy : MonoBehaviour
 		// deploy the Surveyor
 		maincamGO.GetComponent<AudioListener>().enabled = false;
 		maincamGO.GetComponent<Camera>().enabled = false;
-		// Read GetChild(2) before line 51 unparents child 1, because removing that child shifts
-		// the later indices down.
+		// Read GetChild(2) before the last line below unparents child 1, because removing that child
+		// shifts the later indices down.
 		survInstance.transform.GetChild(2).gameObject.SetActive(false);
 		survInstance.transform.GetChild(1).gameObject.SetActive(true);
 		survInstance.transform.GetChild(1).GetComponent<SurveyorRespawn>().spawnPoint = 
@@ -147,10 +147,8 @@ public class SurveyorDeploy : MonoBehaviour
 		if(depState != DeployState.deployed)
 			if (Input.GetMouseButtonDown(0))
 			{
-				Ray ray2 = Camera.main.ScreenPointToRay(Input.mousePosition);
 				RaycastHit hit2;
-				int layer2 = LayerMask.GetMask("Toolbar");
-				if (Physics.Raycast(ray2, out hit2, 999f, layer2))
+				if (Physics.Raycast(ray, out hit2, 999f, layer))
 				{
 					if (hit2.transform.gameObject == this.gameObject)
 					{
