@@ -50,8 +50,8 @@ public class SurveyorDeploy : MonoBehaviour
 		// deploy the Surveyor
 		maincamGO.GetComponent<AudioListener>().enabled = false;
 		maincamGO.GetComponent<Camera>().enabled = false;
-		// Read GetChild(2) before the last line below unparents child 1, because removing that child
-		// shifts the later indices down.
+		// Read GetChild(2) before child 1 is unparented below, because removing that child shifts
+		// the later indices down.
 		survInstance.transform.GetChild(2).gameObject.SetActive(false);
 		survInstance.transform.GetChild(1).gameObject.SetActive(true);
 		survInstance.transform.GetChild(1).GetComponent<SurveyorRespawn>().spawnPoint = 
